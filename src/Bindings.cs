@@ -17,7 +17,7 @@ namespace Belvinix
 		//The bindings from the options.
 		public static Keys Up, Down, Left, Right, Back;
 		//The path where they are saved at.
-		static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Belvinix\\Bindings.dat");
+		static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Belvinix", "Bindings.dat");
 	
 		//Loads up the bindings for ESDF option.
 		public static void LoadESDF()

@@ -16,7 +16,7 @@ namespace Belvinix
 
 	static class GraphicsSettings
 	{
-		static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Belvinix\\Graphics.dat");
+		static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Belvinix", "Graphics.dat");
 		static int resolutionWidth, resolutionHeight;
 		static bool fullscreen;
 

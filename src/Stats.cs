@@ -40,7 +40,7 @@ namespace Belvinix
         public static Stat Wins;
         public static Stat Losses;
 
-        private static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"Belvinix\Stats.dat");
+        private static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Belvinix", "Stats.dat");
 
         /// <summary>
         /// Save Stats
