@@ -174,12 +174,12 @@ namespace Belvinix
 		static float[] LineGen(Vector2 pos, Vector2 pos2)
 		{
 			// Returns {A, B, C, m} for A x + B y = C. Example: edge (0,0)-(10,0) gives A 0, B -10,
-			// C 0, and m 0 because 0 is not below -10.
+			// C 0, and m 1 because it runs more across than down.
 			float A1 = pos2.Y - pos.Y;
 			float B1 = pos.X - pos2.X;
 			float C1 = A1 * pos.X + B1 * pos.Y;
 			float m = 0;
-			if (A1 < B1)
+			if (System.Math.Abs(A1) < System.Math.Abs(B1))
 				m = 1;
 			return new float[] { A1, B1, C1, m};
 		}
