@@ -80,9 +80,8 @@ namespace Belvinix
             movement.X = final.X - pos.X;
             movement.Y = final.Y - pos.Y;
 
-            // A purely horizontal or vertical step is left unnormalized, so its length is the full
-            // remaining distance.
-            if (movement.Y != 0 && movement.X != 0)
+            // Any step but a zero one is normalized, so its length is one before speed scales it.
+            if (movement.Y != 0 || movement.X != 0)
                 movement = Vector2.Normalize(movement);
 
             // Probes the point one step ahead from the texture centre with a radius of half the
@@ -146,9 +145,9 @@ namespace Belvinix
                     offsetDirection += pos;
                 }
 
-                // Fire is set only when the line to the player is clear; it takes effect on the
-                // next frame's muzzle calculation.
-                if (Hitbox.Line(pos, player.Pos))
+                // Fire is set only while the target stands and the line to the player is clear; it
+                // takes effect on the next frame's muzzle calculation.
+                if (!active || Hitbox.Line(pos, player.Pos))
                     fire = false;
                 else
                     fire = true;
@@ -166,12 +165,12 @@ namespace Belvinix
 
         public void Draw(SpriteBatch spriteBatch)
         {
-            // Inactive targets draw nothing, including their bullet.
+            // Inactive targets are not drawn, but their bullet is while a shot is in flight.
             if (active)
             {
                 spriteBatch.Draw(texture, pos, Color.White);
-                bullet.Draw(spriteBatch);
             }
+            bullet.Draw(spriteBatch);
         }
     }
 }

@@ -139,5 +139,51 @@ namespace Belvinix.Tests
 				Do(shots[1], shots[2], shots[3]), Do(g => Assert.False(g.Playing)));
 			Assert.Equal((4, 1, 0), (Stats.Kills.Value, Stats.Wins.Value, Stats.Losses.Value));
 		}
+
+		[Fact]
+		public void ATargetSettlesBesideItsCoverAndOnceDownedFiresNoMoreThoughItsShotFliesOn()
+		{
+			Fresh(1024, 768, false);
+			Drive(Do(g =>
+			{
+				Texture2D square = g.Content.Load<Texture2D>("Target"), dot = g.Content.Load<Texture2D>("Bullet");
+				GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromTicks(Game1.gtMulti));
+				Hitbox.ClearStatic();
+				Hitbox.RegisterStatic(new Rectangle(300, 100, 50, 100));
+
+				// Its spot right of the box lies straight along its row.
+				Target target = new Target(square, new Vector2(450, 100), new Projectile(dot));
+				Player player = new Player(square, new Vector2(176, 256), new Projectile(dot));
+				for (int i = 0; i < 60; i++)
+				{
+					Cover.Reset();
+					target.Update(frame, player);
+				}
+				Assert.Equal(new Vector2(350, 100), target.Pos);
+
+				// Downed with a clear line to the player while its shot is in flight.
+				target = new Target(square, new Vector2(450, 300), new Projectile(dot));
+				player = new Player(square, new Vector2(176, 300), new Projectile(dot));
+				target.Bullet.Update(frame, true, MathHelper.Pi, new Vector2(600, 300));
+				player.Bullet.Update(frame, true, 0, target.Pos + new Vector2(11, 16));
+				target.Update(frame, player);
+				RenderTarget2D canvas = new RenderTarget2D(g.GraphicsDevice, 1024, 768);
+				SpriteBatch batch = new SpriteBatch(g.GraphicsDevice);
+				g.GraphicsDevice.SetRenderTarget(canvas);
+				g.GraphicsDevice.Clear(Color.Transparent);
+				batch.Begin();
+				target.Draw(batch);
+				batch.End();
+				g.GraphicsDevice.SetRenderTarget(null);
+				Color[] pixels = new Color[1024 * 768];
+				canvas.GetData(pixels);
+				Assert.Contains(pixels, pixel => pixel.A > 0);
+				target.Bullet.Destroy();
+				target.Update(frame, player);
+				Vector2 idle = target.Bullet.Pos;
+				target.Update(frame, player);
+				Assert.Equal(idle, target.Bullet.Pos);
+			}));
+		}
 	}
 }
