@@ -74,7 +74,7 @@ namespace Belvinix
 			// branch.
 			if (File.Exists(path))
 			{
-				FileStream fs = File.Open(path, FileMode.Open);
+				using FileStream fs = File.Open(path, FileMode.Open);
 				BinaryReader br = new BinaryReader(fs);
 
 				BindingsData data = new BindingsData();

@@ -78,7 +78,7 @@ namespace Belvinix
 		{
 			if (File.Exists(path))
 			{
-				FileStream fs = File.Open(path, FileMode.Open);
+				using FileStream fs = File.Open(path, FileMode.Open);
 				BinaryReader br = new BinaryReader(fs);
 
 				GraphicsData data = new GraphicsData();

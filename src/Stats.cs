@@ -79,7 +79,7 @@ namespace Belvinix
         {
             if (File.Exists(path))
             {
-                FileStream fileStream = File.Open(path, FileMode.Open);
+                using FileStream fileStream = File.Open(path, FileMode.Open);
                 BinaryReader reader = new BinaryReader(fileStream);
                 StatData stats = new StatData();
                 // Each stat is read as a length-prefixed string followed by a 32-bit int, the
