@@ -28,13 +28,11 @@ namespace Belvinix
 			// Quit sits 60 pixels above the bottom, so it is rebuilt whenever the height changes.
 			quit = new Button(buttonTexture, font, new Vector2(30, GraphicsSettings.ResolutionHeight - 60), "Quit", 2, new Vector2(8, 6));
 			statsMenu.ResDependentInit();
-			// statsMenuButton and optionsButton are not recreated here, so each call adds another
-			// handler to them. The rebuilt sub-menu buttons get fresh handlers.
-			statsMenuButton.Click += new EventHandler(OpenStats);
+			// statsMenuButton and optionsButton are not recreated here, so their handlers are added
+			// once, in the constructor. The rebuilt sub-menu buttons get fresh handlers.
 			statsMenu.ReturnToMenu.Click += new EventHandler(Return);
 			statsMenu.Back.Click += new EventHandler(Return);
 			options.ResDependentInit();
-			optionsButton.Click += new EventHandler(OpenOptions);
 			options.ReturnToMenu.Click += new EventHandler(Return);
 			options.Back.Click += new EventHandler(Return);
 		}
@@ -51,6 +49,8 @@ namespace Belvinix
 			startGame = new Button(buttonTexture, font, new Vector2(30, 30), "Start", 2, new Vector2(8, 6));
 			statsMenuButton = new Button(buttonTexture, font, new Vector2(30, 90), "Stats", 2, new Vector2(8, 6));
 			optionsButton = new Button(buttonTexture, font, new Vector2(30, 150), "Options", 2, new Vector2(8, 6));
+			statsMenuButton.Click += new EventHandler(OpenStats);
+			optionsButton.Click += new EventHandler(OpenOptions);
 			// Runs after the sub-menus exist, because it reaches into their buttons.
 			ResDependentInit();
 		}
