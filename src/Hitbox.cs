@@ -47,7 +47,7 @@ namespace Belvinix
 				for (int j = 0; j < i; j++)
 					staticMesh[j] = old[j];
 
-				staticMesh[i] = (box);
+				staticMesh[i] = box;
 
 				for (int j = i; j < old.Length; j++)
 					staticMesh[j + 1] = old[j];
@@ -92,17 +92,17 @@ namespace Belvinix
 		}
 
 		//Returns if the point lies inside an object, and returns the direction to push it back out if it does.
-		public static Vector2 Point(Vector2 pos, float radious)
+		public static Vector2 Point(Vector2 pos, float radius)
 		{
 			for (int i = 0; i < staticMesh.Length; i++)
 			{
 				// The box is grown by the radius on every side. The result points from the box's
 				// bottom-middle to the point, and Vector2.Zero means no hit.
-				if (staticMesh[i].X - radious < pos.X)
+				if (staticMesh[i].X - radius < pos.X)
 				{
-					if (staticMesh[i].X + staticMesh[i].Width + radious > pos.X)
+					if (staticMesh[i].X + staticMesh[i].Width + radius > pos.X)
 					{
-						if (staticMesh[i].Y - radious < pos.Y && staticMesh[i].Y + staticMesh[i].Height + radious > pos.Y)
+						if (staticMesh[i].Y - radius < pos.Y && staticMesh[i].Y + staticMesh[i].Height + radius > pos.Y)
 						{
 							return pos - new Vector2(staticMesh[i].X + staticMesh[i].Width / 2, staticMesh[i].Y + staticMesh[i].Height);
 						}
