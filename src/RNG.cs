@@ -24,7 +24,7 @@ namespace Belvinix
         {
             // Largest count of whole copies of max that fit in 0..255; e.g. max 10 gives 25, so
             // only 0..249 are kept. Max 0 throws on division.
-            int fair = 255 / max;
+            int fair = byte.MaxValue / max;
             return num < (max * fair);
         }
         private static RNGCryptoServiceProvider rngCsp = new RNGCryptoServiceProvider();
